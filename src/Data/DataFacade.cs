@@ -14,7 +14,7 @@ namespace WelraTor.RiskShield.Pocket.Data
         /// <summary>
         /// The data file sits in the application's own folder.
         /// </summary>
-        private static readonly string DB_FILE = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase) + "/rsdb.xml";
+        private static readonly string DB_FILE = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "/rsdb.xml";
         private static DataFacade instance;
         /// <summary>
         /// Runs on first use of DataFacade. An empty cache, from a missing file or one with no
@@ -45,6 +45,16 @@ namespace WelraTor.RiskShield.Pocket.Data
             {
                 IOUtils.Serialise(DB_FILE, MEM_CACHE);
             }
+        }
+
+        public IList FindAll(System.Type t)
+        {
+            return FindAll(t, null);
+        }
+
+        public IList FindAll(System.Type t, object exp, string column)
+        {
+            return FindAll(t, exp, column, null);
         }
 
         public IList FindAll(System.Type t, Order o)

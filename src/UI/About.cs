@@ -120,7 +120,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 
         private void helpURL_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            string link = e.Link.LinkData.ToString();
+            string link = e.LinkData.ToString();
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using WelraTor.RiskShield.Pocket.Data;
 using WelraTor.RiskShield.Pocket.Util;
-using WelraTor.RiskShield.Pocket.PControls;
 
 namespace WelraTor.RiskShield.Pocket.UI
 {

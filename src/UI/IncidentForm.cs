@@ -70,10 +70,11 @@ namespace WelraTor.RiskShield.Pocket.UI
 		/// </summary>
 		public IncidentForm(IncidentIM incidentIM) : this(incidentIM, null){}
 		/// <summary>
-		/// One sort key is shared by all three lists, so a column click on one list changes the key
-		/// used the next time another list loads.
+		/// Each list keeps its own sort key, changed by a click on its column headers.
 		/// </summary>
 		private string sortBy = "Name";
+		private string propertySortBy = "Name";
+		private string riskSortBy = "Rating";
 		public IncidentForm(IncidentIM incidentIM, Form parent)
 		{
 			// Only an exact IncidentList parent is kept, because Closing shows it again.
@@ -525,8 +526,8 @@ namespace WelraTor.RiskShield.Pocket.UI
           		}
           		else
           		{
-					// Once the panel is hidden, the tab goes back to the top.
-					tabGeneral.Top = 0;
+					// Once the panel is hidden, the General panel goes back to the top.
+					panelGeneral.Top = 0;
 					verticalScrollBar.Visible = false;
           		}
 			}
@@ -715,7 +716,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			if (incidentIM.ID == 0) return;// don't load if incidend is not created
 			listViewProperty.Items.Clear();
 			propertyList = new ArrayList(DataFacade.DF().FindAll(typeof(IncidentProperty), incidentIM.ID, "IncidentID", null));
-			MiscUtils.SortList(propertyList,autoFill,sortBy,"IncidentForm");
+			MiscUtils.SortList(propertyList,autoFill,propertySortBy,"IncidentForm");
 			foreach (IncidentProperty aProperty in propertyList)
 			{	
 				ListViewItem itemResident = new ListViewItem();
@@ -730,11 +731,10 @@ namespace WelraTor.RiskShield.Pocket.UI
 		public void LoadRisks(bool autoFill)
 		{
 			if (incidentIM.ID == 0) return;// don't load if incidend is not created
-			sortBy = "Rating";
 			listViewRisk.Items.Clear();
 			ArrayList riskArray;
 			riskArray = new ArrayList(DataFacade.DF().FindAll(typeof(RegisterRisk), incidentIM.ID, "IncidentID", null));
-			MiscUtils.SortList(riskArray,autoFill,sortBy,"RiskForm");
+			MiscUtils.SortList(riskArray,autoFill,riskSortBy,"RiskForm");
 			foreach (RegisterRisk aRisk in riskArray)
 			{	
 				ListViewItem itemRisk = new ListViewItem();
@@ -743,6 +743,8 @@ namespace WelraTor.RiskShield.Pocket.UI
 				itemRisk.SubItems.Add(aRisk.ID.ToString());
 				this.listViewRisk.Items.Add(itemRisk);	
 			}
+			// A header-click sort lasts one reload, as in HazardForm.
+			riskSortBy = "Rating";
 		}
 		#endregion
 		#region Event Handlers
@@ -927,17 +929,17 @@ namespace WelraTor.RiskShield.Pocket.UI
 		private void lvwProperty_ColumnClick(object sender, ColumnClickEventArgs e)
 		{
 			if(e.Column == 0)
-				sortBy = "Name";
+				propertySortBy = "Name";
 			else if(e.Column == 1)
-				sortBy = "Owner";
+				propertySortBy = "Owner";
 			LoadProperties(false);
 		}
 		private void listViewRisk_ColumnClick(object sender, ColumnClickEventArgs e)
 		{
 			if(e.Column == 0)
-				sortBy = "Name";
+				riskSortBy = "Name";
 			else if(e.Column == 1)
-				sortBy = "Rating";
+				riskSortBy = "Rating";
 			LoadRisks(false);
 		}
 

@@ -108,6 +108,9 @@ namespace WelraTor.RiskShield.Pocket.UI
 			menuUtils = new MenuUtils();
 			
 			InitializeComponent();			
+			// Item 0 is the New control command. It stays disabled on the General tab and
+			// TabsChanged toggles it.
+			this.mainMenu.MenuItems[0].Enabled = false;
 			RefillCombos();
 			contextMenu.Popup += new EventHandler(contextMenu_Popup);
 
@@ -595,9 +598,8 @@ namespace WelraTor.RiskShield.Pocket.UI
 
 		private void AjustHorizontalScrollBar()
 		{
-			// The horizontal bar appears only when the source label text is longer than 24
-			// characters.
-			if(labelGeneralSource.Text.Length <= 24)
+			// The horizontal bar appears only when the source text is longer than 24 characters.
+			if(labelGeneralSourceText.Text.Length <= 24)
 			{
 				horizontalScrollBar.Size = new System.Drawing.Size(229, 13);
 				panelHorizontalScrollBar.Size = new System.Drawing.Size(229, 13);

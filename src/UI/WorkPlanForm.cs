@@ -3,7 +3,6 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 
-using WelraTor.RiskShield.Pocket.Business;
 using WelraTor.RiskShield.Pocket.Data;
 using WelraTor.RiskShield.Pocket.Util;
 
@@ -45,7 +44,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 		private Form parent = null;
 		private int listCount = 0;
 		
-		// default order to sort is order by order ID
+		// sort order of the risks list; steps are always listed by order ID
 		String sortBy = "OrderID";
 		
 		private WorkPlan workPlan;
@@ -376,7 +375,7 @@ namespace WelraTor.RiskShield.Pocket.UI
                 return;
             this.listViewSteps.Items.Clear();
             ArrayList list = (ArrayList)DataFacade.DF().FindAll(typeof(WorkPlanStep),this.workPlan.ID, "WorkPlanID", null);
-            MiscUtils.SortList(list, autoFill, sortBy, "WorkPlanForm");
+            MiscUtils.SortList(list, autoFill, "OrderID", "WorkPlanForm");
             // listCount holds the number of steps from the latest load and is exposed through
             // numberOfListItems.
             this.listCount = list.Count;
@@ -403,7 +402,7 @@ namespace WelraTor.RiskShield.Pocket.UI
             this.comboBoxRiskStep.Items.Clear();
 
             ArrayList list =(ArrayList) DataFacade.DF().FindAll(typeof(WorkPlanStep),this.workPlan.ID,"WorkPlanID", null);
-            MiscUtils.SortList(list, autoFill, sortBy, "WorkPlanForm");
+            MiscUtils.SortList(list, autoFill, "OrderID", "WorkPlanForm");
             // listCount is refreshed with the step count, as in LoadListViewSteps.
             this.listCount = list.Count;
 
@@ -755,8 +754,7 @@ namespace WelraTor.RiskShield.Pocket.UI
         /// </summary>
         private void listViewRisk_ColumnClick(object sender, System.Windows.Forms.ColumnClickEventArgs e)
         {
-            // The hidden ID column leaves sortBy unchanged. sortBy is also passed when the step
-            // lists load, so a column chosen here carries over to them.
+            // The hidden ID column leaves sortBy unchanged.
             switch (e.Column)
             {
                 case 0:
@@ -787,6 +785,9 @@ namespace WelraTor.RiskShield.Pocket.UI
                 // keeps it in use.
                 ipm.UnWireEvents();
                 ipm = null;
+                // The Steps tab set the delete prompt to the step name column; other lists name
+                // the first column.
+                MiscUtils.SetTabIndex = 0;
                 if (this.workPlanList != null)
                     this.workPlanList.Show();
             }
@@ -813,9 +814,9 @@ namespace WelraTor.RiskShield.Pocket.UI
                 return;
 
             risk.WorkPlanID = this.workPlan.ID;
-            // StepID is overwritten for existing risks too, with whatever step the combo shows.
-            // With "All Steps" selected this becomes 0.
-            risk.StepID = this.GetComboBoxSelectStepID();
+            // A new risk takes the step the combo shows; an existing risk keeps its step.
+            if (riskID == 0)
+                risk.StepID = this.GetComboBoxSelectStepID();
 
             RiskForm riskForm = new RiskForm(risk, this);
             // The input panel events are unwired while the child form is open. They are wired

@@ -1,6 +1,5 @@
 using System;
 using WelraTor.RiskShield.Pocket.Data;
-using WelraTor.RiskShield.Pocket.Exceptions;
 using WelraTor.RiskShield.Pocket.UI;
 
 namespace WelraTor.RiskShield.Pocket.Util{

@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using WelraTor.RiskShield.Pocket.Data;
-using WelraTor.RiskShield.Pocket.Exceptions;
 using WelraTor.RiskShield.Pocket.UI;
 
 namespace WelraTor.RiskShield.Pocket.Util{

@@ -1,5 +1,4 @@
 using WelraTor.RiskShield.Pocket.Data;
-using WelraTor.RiskShield.Pocket.Exceptions;
 using WelraTor.RiskShield.Pocket.UI;
 
 namespace WelraTor.RiskShield.Pocket.Util{

@@ -89,7 +89,7 @@ namespace WelraTor.RiskShield.Pocket.Data.IO
         {
             // Needs a public parameterless constructor. A property whose getter throws
             // NotSupportedException on a fresh instance, such as RiskMatrixCell.Name, gets no
-            // column.
+            // column; GetValue hands that exception on wrapped in TargetInvocationException.
             object o = Activator.CreateInstance(t);
             foreach(PropertyInfo pi in t.GetProperties()) 
             {
@@ -98,7 +98,7 @@ namespace WelraTor.RiskShield.Pocket.Data.IO
                     pi.GetValue(o, null);
                     dt.Columns.Add(new DataColumn(pi.Name, pi.PropertyType));
                 } 
-                catch (NotSupportedException) 
+                catch (TargetInvocationException e) when (e.InnerException is NotSupportedException)
                 {
                     // ignore not readable fields
                 }
@@ -131,13 +131,13 @@ namespace WelraTor.RiskShield.Pocket.Data.IO
         {
             IEntity e = (IEntity)Activator.CreateInstance(t);
             // A property with no column, or whose value cannot be converted or set, stays at its
-            // default instead of failing the load.
+            // default instead of failing the load. The file holds values in invariant form.
             foreach(PropertyInfo pi in t.GetProperties()) 
             {
                 try 
                 {
                     object o = dr[pi.Name];
-                    pi.SetValue(e, System.Convert.ChangeType(o, System.Type.GetTypeCode(pi.PropertyType), null), null);
+                    pi.SetValue(e, System.Convert.ChangeType(o, System.Type.GetTypeCode(pi.PropertyType), System.Globalization.CultureInfo.InvariantCulture), null);
                 } 
                 catch (SystemException) 
                 {

@@ -1,0 +1,36 @@
+using System;
+
+namespace WelraTor.RiskShield.Pocket.Util{
+    /// <summary>
+    /// The date control of the forms, taking the program's own formats.
+    /// </summary>
+    public class DateTimePicker : System.Windows.Forms.DateTimePicker{
+        private DateTimePickerFormat format = DateTimePickerFormat.Long;
+
+        /// <summary>
+        /// The latest date a form accepts: the end of the current day.
+        /// </summary>
+        public static new DateTime MaxDateTime{
+            get{return DateTime.Today.AddDays(1).AddTicks(-1);}
+        }
+
+        /// <summary>
+        /// Australian shows dd/MMM/yyyy, the date form of the whole program, which DateTime.Parse
+        /// reads back under the current culture.
+        /// </summary>
+        public new DateTimePickerFormat Format{
+            get{return format;}
+            set{
+                format = value;
+                if (value == DateTimePickerFormat.Australian){
+                    base.CustomFormat = "dd/MMM/yyyy";
+                    base.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+                }else if (value == DateTimePickerFormat.Short){
+                    base.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+                }else{
+                    base.Format = System.Windows.Forms.DateTimePickerFormat.Long;
+                }
+            }
+        }
+    }
+}
