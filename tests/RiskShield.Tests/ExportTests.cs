@@ -9,6 +9,8 @@ namespace RiskShield.Tests
 {
     public class ExportTests
     {
+        public ExportTests() { Reflect.StartProgram(); }
+
         [Fact]
         public void ARiskIsExportedWithItsCriteriaAndControls()
         {

@@ -12,6 +12,17 @@ namespace RiskShield.Tests
     /// </summary>
     static class Reflect
     {
+        static WelraTor.RiskShield.Pocket.UI.About start;
+
+        /// <summary>
+        /// Makes the start form once, as the program does; it hands the main screen to the menus
+        /// of every later form.
+        /// </summary>
+        public static void StartProgram()
+        {
+            if (start == null) start = new WelraTor.RiskShield.Pocket.UI.About();
+        }
+
         const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
         public static object Call(object o, string name, params object[] args)
