@@ -15,8 +15,7 @@ namespace WelraTor.RiskShield.Pocket.Util{
         }
 
         /// <summary>
-        /// Australian shows dd/MMM/yyyy, the date form of the whole program, which DateTime.Parse
-        /// reads back under the current culture.
+        /// Australian shows dd/MMM/yyyy, the date form of the whole program.
         /// </summary>
         public new DateTimePickerFormat Format{
             get{return format;}
@@ -31,6 +30,20 @@ namespace WelraTor.RiskShield.Pocket.Util{
                     base.Format = System.Windows.Forms.DateTimePickerFormat.Long;
                 }
             }
+        }
+
+        /// <summary>
+        /// The date in the chosen format. Australian text has English month names, which
+        /// DateTime.Parse reads back under any culture with the Gregorian calendar.
+        /// </summary>
+        public override string Text{
+            get{
+                if (format == DateTimePickerFormat.Australian){
+                    return Value.ToString("dd/MMM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+                }
+                return format == DateTimePickerFormat.Short ? Value.ToShortDateString() : Value.ToLongDateString();
+            }
+            set{base.Text = value;}
         }
     }
 }
