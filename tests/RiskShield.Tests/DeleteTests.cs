@@ -43,25 +43,36 @@ namespace RiskShield.Tests
         }
 
         [Fact]
-        public void AHazardAnIncidentAndAWorkPlanGoWithEverythingUnderThem()
+        public void AHazardGoesWithItsRisks()
         {
             Hazard hazard = Save(new Hazard(), "Del hazard");
-            RegisterRisk hazardRisk = RiskWithControl("HazardID", hazard.ID);
+            RegisterRisk risk = RiskWithControl("HazardID", hazard.ID);
+            EntityUtils.DeepDelete(hazard);
+            AssertGone(hazard);
+            AssertGone(risk);
+        }
 
+        [Fact]
+        public void AnIncidentGoesWithItsPersonsPropertiesAndRisks()
+        {
             IncidentIM incident = Save(new IncidentIM(), "Del incident");
             IncidentPerson person = Save(new IncidentPerson(incident.ID, "", "", "", "", ""), "Del person");
             IncidentProperty property = Save(new IncidentProperty(incident.ID, "", "", "", "", 0), "Del property");
-            RegisterRisk incidentRisk = RiskWithControl("IncidentID", incident.ID);
+            RegisterRisk risk = RiskWithControl("IncidentID", incident.ID);
+            EntityUtils.DeepDelete(incident);
+            foreach (IEntity e in new IEntity[] { incident, person, property, risk })
+                AssertGone(e);
+        }
 
+        [Fact]
+        public void AWorkPlanGoesWithItsStepsAndRisks()
+        {
             WorkPlan plan = Save(new WorkPlan(), "Del plan");
             WorkPlanStep step = Save(new WorkPlanStep(plan.ID, 1), "Del step");
-            RegisterRisk planRisk = RiskWithControl("WorkPlanID", plan.ID);
-            planRisk.StepID = step.ID;
-
-            EntityUtils.DeepDelete(hazard);
-            EntityUtils.DeepDelete(incident);
+            RegisterRisk risk = RiskWithControl("WorkPlanID", plan.ID);
+            risk.StepID = step.ID;
             EntityUtils.DeepDelete(plan);
-            foreach (IEntity e in new IEntity[] { hazard, hazardRisk, incident, person, property, incidentRisk, plan, step, planRisk })
+            foreach (IEntity e in new IEntity[] { plan, step, risk })
                 AssertGone(e);
         }
 
