@@ -20,7 +20,6 @@ namespace WelraTor.RiskShield.Pocket.UI
 		private Label labelOrder;
 		private ComboBox comboBoxOrder;
 
-		private Form parent;
 		private WorkPlanStep workPlanStep;
 		private WorkPlanForm workPlanForm;
 		private InputPanelManager ipm;
@@ -35,7 +34,6 @@ namespace WelraTor.RiskShield.Pocket.UI
 			if (parent != null && parent.GetType() == typeof(WorkPlanForm))
 				this.workPlanForm = (WorkPlanForm)parent;
 
-			this.parent = parent;
 			this.workPlanStep = workPlanStep;
 
 			InitializeComponent();

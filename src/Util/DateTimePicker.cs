@@ -33,15 +33,15 @@ namespace WelraTor.RiskShield.Pocket.Util{
         }
 
         /// <summary>
-        /// The date in the chosen format. Australian text has English month names, which
-        /// DateTime.Parse reads back under any culture with the Gregorian calendar.
+        /// Australian text has English month names, which DateTime.Parse reads back under any
+        /// culture with the Gregorian calendar.
         /// </summary>
         public override string Text{
             get{
                 if (format == DateTimePickerFormat.Australian){
                     return Value.ToString("dd/MMM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                 }
-                return format == DateTimePickerFormat.Short ? Value.ToShortDateString() : Value.ToLongDateString();
+                return base.Text;
             }
             set{base.Text = value;}
         }
