@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using WelraTor.RiskShield.Pocket.Data;
 using WelraTor.RiskShield.Pocket.UI;
@@ -10,7 +12,7 @@ namespace RiskShield.Tests
     {
         public RiskTests() { Reflect.StartProgram(); }
 
-        static int ID(Type t, string name)
+        internal static int ID(Type t, string name)
         {
             return DataFacade.DF().FindUnique(t, name, "Name").ID;
         }
@@ -58,6 +60,39 @@ namespace RiskShield.Tests
                 Assert.True((bool)Reflect.Call(form, "SaveControls"));
             }
             Assert.Same(control, DataFacade.DF().FindUnique(typeof(RegisterRiskControl), risk.ID, "RiskID"));
+        }
+
+        static int Colour(string rating)
+        {
+            return ((RiskRating)DataFacade.DF().FindUnique(typeof(RiskRating), rating, "Name")).Color;
+        }
+
+        [Fact]
+        public void ViewMatrixShowsTheRatingsAndColoursEachCellAsTheSeededMatrixRatesIt()
+        {
+            using (RiskForm form = new RiskForm(new RegisterRisk()))
+                Reflect.Call(form, "cmdLeg_Click", null, EventArgs.Empty);
+            Legend legend = Application.OpenForms.OfType<Legend>().Last();
+            Control.ControlCollection legendControls = Reflect.Get<Panel>(legend, "panelLegend").Controls;
+            Assert.Equal(new string[] { "Extreme", "High", "Moderate", "Low" },
+                new string[] { legendControls[0].Text, legendControls[2].Text, legendControls[4].Text, legendControls[6].Text });
+            for (int i = 0; i < 8; i += 2)
+                Assert.Equal(Colour(legendControls[i].Text), legendControls[i + 1].BackColor.ToArgb());
+
+            // Rows run from the most likely down, columns from the least consequence up.
+            string[] likelihoods = { "Almost Certain", "Likely", "Possible", "Unlikely", "Rare" };
+            string[] consequences = { "Insignificant", "Minor", "Moderate", "Major", "Catastrophic" };
+            Control.ControlCollection cells = Reflect.Get<Panel>(legend, "panelMatrix").Controls;
+            Assert.Equal(25, cells.Count);
+            for (int r = 0; r < 5; r++)
+                for (int c = 0; c < 5; c++)
+                {
+                    string rating = Common.GetRiskRating(ID(typeof(RegisterProbability), likelihoods[r]), ID(typeof(RegisterConsequence), consequences[c]));
+                    Assert.Equal(Colour(rating), cells[r * 5 + c].BackColor.ToArgb());
+                }
+            Assert.Equal(Color.Red.ToArgb(), cells[2 * 5 + 3].BackColor.ToArgb());
+            Assert.Equal(Color.Green.ToArgb(), cells[4 * 5 + 0].BackColor.ToArgb());
+            legend.Dispose();
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using WelraTor.RiskShield.Pocket.Data;
 using WelraTor.RiskShield.Pocket.Data.IO;
@@ -16,8 +17,9 @@ namespace RiskShield.Tests
         {
             string file = Path.Combine(Path.GetDirectoryName(typeof(DataFacade).Assembly.Location), "rsdb.xml");
             // The start form, as FormsManager makes it, builds the main screen, which flushes.
-            using (new About())
+            using (About about = new About())
             {
+                Assert.Equal("Registered To: Trial Version", about.registerToLabel.Text);
                 Assert.True(File.Exists(file));
                 Hashtable stored = IOUtils.Deserialise(file);
                 Type[] types = { typeof(RegisterProbability), typeof(RegisterConsequence), typeof(RiskRating),
@@ -63,6 +65,19 @@ namespace RiskShield.Tests
                 screen.FlushDatabase();
                 screen.Dispose();
             }
+        }
+
+        [Fact]
+        public void HelpClosedByTheUserIsOnlyHiddenAndShowsAgain()
+        {
+            FormsManager.ShowForm(ERSForm.HelpForm);
+            HelpForm help = Application.OpenForms.OfType<HelpForm>().Single();
+            help.Close();
+            Assert.False(help.Visible);
+            FormsManager.ShowForm(ERSForm.HelpForm);
+            Assert.Same(help, Application.OpenForms.OfType<HelpForm>().Single());
+            Assert.True(help.Visible);
+            help.Hide();
         }
     }
 }
