@@ -170,6 +170,8 @@ namespace WelraTor.RiskShield.Pocket
             // Other columns keep the current sort key and only reload.
             if(e.Column == this.columnHazardNameIndex)
                 sortBy = "Name";
+            else if(e.Column == this.columnHazardDateIndex)
+                sortBy = "DateCreated";
             FillList(false);
         }
 

@@ -333,7 +333,6 @@ namespace WelraTor.RiskShield.Pocket.UI
                 {
                     sb.Append("\n").Append(incidents.DateOccured.ToString("dd/MMM/yyyy")).Append(",");
                 }
-                sb.Append(incidents.DateOccured.ToString("dd/MMM/yyyy")).Append(",");
 
 				sb.Append("\"").Append(incidents.Name).Append("\"").Append(",")//title
 					.Append(severity == null ? "" : severity.Name).Append(",")

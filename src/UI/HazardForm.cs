@@ -366,7 +366,8 @@ namespace WelraTor.RiskShield.Pocket.UI
 
         private void ShowHazardList()
         {
-            hazardList.Show();
+            if(hazardList != null)
+                hazardList.Show();
         }
 
         private void textBoxName_TextChanged(object sender, System.EventArgs e)

@@ -1054,6 +1054,8 @@ namespace WelraTor.RiskShield.Pocket.UI
 			if(!ipm.EventsWired)
 			{
 				ipm.WireEvents();
+				// Opening a child form unwires ipm but leaves this handler attached.
+				InputPanelManager.InputPanel.EnabledChanged -= IPMEnableChangedHandler;
 				InputPanelManager.InputPanel.EnabledChanged += IPMEnableChangedHandler;
 			}
 			if (tabIMMain.SelectedIndex != 0)

@@ -42,7 +42,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 
 		public IncidentPersonForm(IncidentPerson incidentPerson, Form parent)
 		{
-			// Only an exact IncidentForm is kept. ShowIncidentForm relies on it being set.
+			// Only an exact IncidentForm is kept; ShowIncidentForm shows it again on close.
 			if (parent != null && parent.GetType() == typeof(IncidentForm))
 				this.incidentForm = (IncidentForm)parent;
 
@@ -307,6 +307,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 		private void ShowIncidentForm()
 		{
 			// Reloads the person list so the saved entry is shown.
+			if (incidentForm == null) return;
 			incidentForm.LoadPersons(true);
 			incidentForm.Show();
 		}

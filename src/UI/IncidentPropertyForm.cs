@@ -318,6 +318,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 
 		private void ShowIncidentForm()
 		{
+			if (incidentForm == null) return;
 			incidentForm.LoadProperties(true);
 			incidentForm.Show();
 		}

@@ -24,10 +24,6 @@ namespace WelraTor.RiskShield.Pocket.UI
 		private WorkPlanForm workPlanForm;
 		private InputPanelManager ipm;
 
-		public WorkPlanStepForm(WorkPlanStep workPlanStep) : this(workPlanStep, null)
-		{
-		}
-
 		public WorkPlanStepForm(WorkPlanStep workPlanStep, Form parent)
 		{
 			// Only an exact WorkPlanForm is kept. ShowWorkPlanForm relies on it being set.

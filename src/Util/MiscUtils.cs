@@ -65,7 +65,7 @@ namespace WelraTor.RiskShield.Pocket.Util{
                 if ((sortBy == "OrderID")){ 
                     order = new Order("OrderID", true);
                 }
-            }else if ((formName == "WorkPlanList") && (sortBy == "DateCreated")){ 
+            }else if ((formName == "WorkPlanList" || formName == "HazardList") && (sortBy == "DateCreated")){ 
                     order = new Order("DateCreated", true);
             }
 

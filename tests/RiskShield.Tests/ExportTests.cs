@@ -38,5 +38,28 @@ namespace RiskShield.Tests
                 ",Control,\"Harness\",Existing,,,,,,,,,,,,",
             }, rows);
         }
+
+        [Fact]
+        public void AnIncidentRowHasTheColumnsOfTheRowsUnderIt()
+        {
+            DataFacade df = DataFacade.DF();
+            IncidentIM incident = new IncidentIM();
+            incident.Name = "Export spill";
+            incident.DateOccured = new DateTime(2026, 3, 4);
+            df.SaveEntity(incident);
+            IncidentPerson person = new IncidentPerson(incident.ID, "", "Male", "", "", "");
+            person.Name = "Ann";
+            df.SaveEntity(person);
+
+            using (ExportList export = new ExportList())
+            {
+                Reflect.Set(export, "incident", new ArrayList(new object[] { incident }));
+                Reflect.Call(export, "RetrieveIncident");
+            }
+
+            string[] rows = File.ReadAllText("My Documents/Risk Shield/Incident.csv").Split('\n');
+            Assert.StartsWith("04/Mar/2026,\"Export spill\",", rows[0]);
+            Assert.Equal(rows[1].Split(',').Length, rows[0].Split(',').Length);
+        }
     }
 }

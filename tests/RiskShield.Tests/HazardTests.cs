@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using WelraTor.RiskShield.Pocket;
 using WelraTor.RiskShield.Pocket.Data;
 using WelraTor.RiskShield.Pocket.UI;
+using WelraTor.RiskShield.Pocket.Util;
 using Xunit;
 
 namespace RiskShield.Tests
@@ -45,15 +46,15 @@ namespace RiskShield.Tests
                 Assert.Equal(before, DF.FindAll(typeof(Hazard)).Count);
 
                 Hazard hazard = new Hazard();
-                Edit(list, hazard, "Wet floor", "Spilt water", "Kitchen");
-                Assert.Same(hazard, DF.FindUnique(typeof(Hazard), "Wet floor", "Name"));
+                Edit(list, hazard, "Wet floor by the kitchen sink", "Spilt water", "Kitchen");
+                Assert.Same(hazard, DF.FindUnique(typeof(Hazard), "Wet floor by the kitchen sink", "Name"));
                 Assert.Equal(new object[] { DateTime.Today, "Spilt water", "Kitchen" },
                     new object[] { hazard.DateCreated, hazard.Description, hazard.Location });
 
                 // Closing the form shows the list again, refilled.
                 ListViewItem listed = null;
                 foreach (ListViewItem item in Reflect.Get<ListView>(list, "listViewHazard").Items)
-                    if (item.Text == "Wet floor") listed = item;
+                    if (item.Text == "Wet floor by the kitchen sink") listed = item;
                 Assert.Equal(DateTime.Today.ToString("dd/MMM/yyyy"), listed.SubItems[1].Text);
                 Assert.Equal(hazard.ID.ToString(), listed.SubItems[2].Text);
 
@@ -70,7 +71,29 @@ namespace RiskShield.Tests
                     ListViewItem item = Assert.Single(Reflect.Get<ListView>(form, "listViewRisk").Items.Cast<ListViewItem>());
                     Assert.Equal(new string[] { "Slip", "Extreme", risk.ID.ToString() },
                         new string[] { item.Text, item.SubItems[1].Text, item.SubItems[2].Text });
+
+                    // The source is too long for its field, so it gets a scroll bar.
+                    using (RiskForm riskForm = new RiskForm(risk, form))
+                    {
+                        riskForm.Show();
+                        Reflect.Call(riskForm, "AjustScreenLayout");
+                        Assert.True(Reflect.Get<Panel>(riskForm, "panelHorizontalScrollBar").Visible);
+                    }
                 }
+            }
+        }
+
+        [Fact]
+        public void TheDateColumnSortsHazardsByTheirCreationDate()
+        {
+            DF.SaveEntity(new Hazard(DateTime.Today.AddDays(-3), DateTime.Today, "", "") { Name = "Dated a" });
+            DF.SaveEntity(new Hazard(DateTime.Today, DateTime.Today, "", "") { Name = "Dated b" });
+            MiscUtils.currentSort = null;
+            using (HazardList list = new HazardList())
+            {
+                Reflect.Call(list, "FillList", true);
+                Reflect.Call(list, "listViewHazard_ColumnClick", null, new ColumnClickEventArgs(1));
+                Assert.Equal("Dated a,Dated b", WorkPlanTests.Names(Reflect.Get<ListView>(list, "listViewHazard"), "Dated"));
             }
         }
     }

@@ -1,5 +1,7 @@
 using System;
+using System.ComponentModel;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using WelraTor.RiskShield.Pocket.Data;
@@ -74,6 +76,23 @@ namespace RiskShield.Tests
             Assert.Equal(DateTime.Today.AddDays(-1), im.DateOccured);
             Assert.True(DateTime.Compare(DateTime.Today.AddHours(23.5), DateTimePicker.MaxDateTime) <= 0);
             Assert.True(DateTime.Compare(DateTime.Today.AddDays(1), DateTimePicker.MaxDateTime) > 0);
+        }
+
+        [Fact]
+        public void AClosedIncidentFormLeavesNoHandlerOnTheInputPanelAfterReturnsFromAChild()
+        {
+            IncidentForm form = new IncidentForm(SaveIncident("Panel", "Minor"));
+            Reflect.Call(form, "IMForm_Load", null, EventArgs.Empty);
+            for (int i = 0; i < 3; i++)
+            {
+                Reflect.Call(form, "ShowPersonForm", 0);
+                using (IncidentPersonForm person = Application.OpenForms.OfType<IncidentPersonForm>().Last())
+                    Reflect.Call(person, "PersonForm_Closing", null, new CancelEventArgs());
+            }
+            Reflect.Call(form, "IMForm_Closing", null, new CancelEventArgs());
+            EventHandler handlers = Reflect.Get<EventHandler>(InputPanelManager.InputPanel, "EnabledChanged");
+            Assert.True(handlers == null || !handlers.GetInvocationList().Any(d => d.Target == form));
+            form.Dispose();
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using WelraTor.RiskShield.Pocket.Data;
 using WelraTor.RiskShield.Pocket.UI;
@@ -57,6 +58,16 @@ namespace RiskShield.Tests
             Assert.Equal("1. Weld joint", combo.Items[1]);
             combo.SelectedIndex = 3;
             Assert.Equal(cut.ID, (int)Reflect.Call(planForm, "GetComboBoxSelectStepID"));
+
+            // An existing risk opened while the combo shows all steps keeps its step.
+            RegisterRisk risk = new RegisterRisk();
+            risk.Name = "WP fumes";
+            risk.StepID = weld.ID;
+            DataFacade.DF().SaveEntity(risk);
+            combo.SelectedIndex = 0;
+            Reflect.Call(planForm, "ShowRiskForm", risk.ID);
+            Application.OpenForms.OfType<RiskForm>().Last().Dispose();
+            Assert.Equal(weld.ID, risk.StepID);
             planForm.Dispose();
         }
 
