@@ -191,7 +191,7 @@ namespace WelraTor.RiskShield.Pocket.UI
             this.textBoxName.Size = new System.Drawing.Size(136, 18);
             this.textBoxName.Text = "";
             this.textBoxName.TextChanged += new System.EventHandler(this.textBoxName_TextChanged);
-            this.textBoxName.MaxLength = 500;
+            this.textBoxName.MaxLength = ValidationUtils.MAX_SHORT_LENGTH;
             // 
             // labelDateCreated
             // 
@@ -218,7 +218,7 @@ namespace WelraTor.RiskShield.Pocket.UI
             // 
             this.textBoxDescription.Font = MiscUtils.fontProperty;
             this.textBoxDescription.Location = new System.Drawing.Point(88, 73);
-            this.textBoxDescription.MaxLength = 1000;
+            this.textBoxDescription.MaxLength = ValidationUtils.MAX_LARGE_LENGTH;
             this.textBoxDescription.Multiline = true;
             this.textBoxDescription.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.textBoxDescription.Size = new System.Drawing.Size(136, 56);
@@ -235,7 +235,7 @@ namespace WelraTor.RiskShield.Pocket.UI
             this.textBoxLocation.Location = new System.Drawing.Point(88, 133);
             this.textBoxLocation.Size = new System.Drawing.Size(136, 18);
             this.textBoxLocation.Text = "";
-            this.textBoxLocation.MaxLength = 500;
+            this.textBoxLocation.MaxLength = ValidationUtils.MAX_SHORT_LENGTH;
             // 
             // labelLocation
             // 

@@ -273,7 +273,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			this.textboxGeneralLocation.Location = new System.Drawing.Point(89, 111);
 			this.textboxGeneralLocation.Size = new System.Drawing.Size(136, 18);
 			this.textboxGeneralLocation.Text = "";
-			this.textboxGeneralLocation.MaxLength = 500;
+			this.textboxGeneralLocation.MaxLength = ValidationUtils.MAX_SHORT_LENGTH;
 			this.textboxGeneralLocation.Font = WelraTor.RiskShield.Pocket.Util.MiscUtils.fontProperty;
 
 			// 
@@ -291,7 +291,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			this.textboxGeneralComments.ScrollBars = ScrollBars.Vertical;
 			this.textboxGeneralComments.Size = new System.Drawing.Size(136, 64);
 			this.textboxGeneralComments.Text = "";
-			this.textboxGeneralComments.MaxLength = 1000;
+			this.textboxGeneralComments.MaxLength = ValidationUtils.MAX_LARGE_LENGTH;
 			this.textboxGeneralComments.Font = WelraTor.RiskShield.Pocket.Util.MiscUtils.fontProperty;
 
 			// 
@@ -350,7 +350,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			this.textboxGeneralName.Size = new System.Drawing.Size(136, 18);
 			this.textboxGeneralName.Text = "";
 			this.textboxGeneralName.TextChanged += new EventHandler(txtGenName_TextChanged);
-			this.textboxGeneralName.MaxLength = 500;
+			this.textboxGeneralName.MaxLength = ValidationUtils.MAX_SHORT_LENGTH;
 			this.textboxGeneralName.Font = WelraTor.RiskShield.Pocket.Util.MiscUtils.fontProperty;
 			// 
 			// lblGeneralName

@@ -101,7 +101,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			// textBoxContactNo
 			// 
 			this.textBoxContactNo.Location = new System.Drawing.Point(96, 37);
-			this.textBoxContactNo.MaxLength = 500;
+			this.textBoxContactNo.MaxLength = ValidationUtils.MAX_SHORT_LENGTH;
 			this.textBoxContactNo.Size = new System.Drawing.Size(136, 18);
 			this.textBoxContactNo.Text = "";
 			this.textBoxContactNo.Font = MiscUtils.fontProperty;
@@ -116,7 +116,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			// textBoxInjuryDescription
 			// 
 			this.textBoxInjuryDescription.Location = new System.Drawing.Point(96, 103);
-			this.textBoxInjuryDescription.MaxLength = 1000;
+			this.textBoxInjuryDescription.MaxLength = ValidationUtils.MAX_LARGE_LENGTH;
 			this.textBoxInjuryDescription.Multiline = true;
 			this.textBoxInjuryDescription.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 			this.textBoxInjuryDescription.Size = new System.Drawing.Size(136, 56);
@@ -139,7 +139,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			// textBoxInjuryType
 			// 
 			this.textBoxInjuryType.Location = new System.Drawing.Point(96, 82);
-			this.textBoxInjuryType.MaxLength = 500;
+			this.textBoxInjuryType.MaxLength = ValidationUtils.MAX_SHORT_LENGTH;
 			this.textBoxInjuryType.Size = new System.Drawing.Size(136, 18);
 			this.textBoxInjuryType.Text = "";
 			this.textBoxInjuryType.Font = MiscUtils.fontProperty;
@@ -154,7 +154,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			// textBoxBodyPartsInjured
 			// 
 			this.textBoxBodyPartsInjured.Location = new System.Drawing.Point(96, 162);
-			this.textBoxBodyPartsInjured.MaxLength = 500;
+			this.textBoxBodyPartsInjured.MaxLength = ValidationUtils.MAX_SHORT_LENGTH;
 			this.textBoxBodyPartsInjured.Size = new System.Drawing.Size(136, 18);
 			this.textBoxBodyPartsInjured.Font = MiscUtils.fontProperty;
 			// 
@@ -182,7 +182,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			// textBoxName
 			// 
 			this.textBoxName.Location = new System.Drawing.Point(96, 16);
-			this.textBoxName.MaxLength = 500;
+			this.textBoxName.MaxLength = ValidationUtils.MAX_SHORT_LENGTH;
 			this.textBoxName.Size = new System.Drawing.Size(136, 18);
 			this.textBoxName.Text = "";
 			this.textBoxName.Font = MiscUtils.fontProperty;

@@ -107,7 +107,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			// textBoxContactNo
 			// 
 			this.textBoxContactNo.Location = new System.Drawing.Point(85, 58);
-			this.textBoxContactNo.MaxLength = 500;
+			this.textBoxContactNo.MaxLength = ValidationUtils.MAX_SHORT_LENGTH;
 			this.textBoxContactNo.Size = new System.Drawing.Size(136, 18);
 			this.textBoxContactNo.Text = "";
 			this.textBoxContactNo.Font = MiscUtils.fontProperty;
@@ -137,7 +137,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			// textBoxDescription
 			// 
 			this.textBoxDescription.Location = new System.Drawing.Point(85, 79);
-			this.textBoxDescription.MaxLength = 1000;
+			this.textBoxDescription.MaxLength = ValidationUtils.MAX_LARGE_LENGTH;
 			this.textBoxDescription.Multiline = true;
 			this.textBoxDescription.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 			this.textBoxDescription.Size = new System.Drawing.Size(136, 64);
@@ -154,7 +154,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			// textBoxOwner
 			// 
 			this.textBoxOwner.Location = new System.Drawing.Point(85, 37);
-			this.textBoxOwner.MaxLength = 500;
+			this.textBoxOwner.MaxLength = ValidationUtils.MAX_SHORT_LENGTH;
 			this.textBoxOwner.Size = new System.Drawing.Size(136, 18);
 			this.textBoxOwner.Text = "";
 			this.textBoxOwner.Font = MiscUtils.fontProperty;
@@ -162,7 +162,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			// textBoxDamageDescription
 			// 
 			this.textBoxDamageDescription.Location = new System.Drawing.Point(85, 146);
-			this.textBoxDamageDescription.MaxLength = 1000;
+			this.textBoxDamageDescription.MaxLength = ValidationUtils.MAX_LARGE_LENGTH;
 			this.textBoxDamageDescription.Multiline = true;
 			this.textBoxDamageDescription.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 			this.textBoxDamageDescription.Size = new System.Drawing.Size(136, 64);
@@ -186,7 +186,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			// textBoxName
 			// 
 			this.textBoxName.Location = new System.Drawing.Point(85, 16);
-			this.textBoxName.MaxLength = 500;
+			this.textBoxName.MaxLength = ValidationUtils.MAX_SHORT_LENGTH;
 			this.textBoxName.Size = new System.Drawing.Size(136, 18);
 			this.textBoxName.Text = "";
 			this.textBoxName.Font = MiscUtils.fontProperty;

@@ -77,7 +77,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			// textBoxPersonResponsible
 			// 
 			this.textBoxPersonResponsible.Location = new System.Drawing.Point(105, 36);
-			this.textBoxPersonResponsible.MaxLength = 500;
+			this.textBoxPersonResponsible.MaxLength = ValidationUtils.MAX_SHORT_LENGTH;
 			this.textBoxPersonResponsible.Size = new System.Drawing.Size(125, 18);
 			this.textBoxPersonResponsible.Text = "";
 			this.textBoxPersonResponsible.Font = MiscUtils.fontProperty;
@@ -92,7 +92,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			// textBoxName
 			// 
 			this.textBoxName.Location = new System.Drawing.Point(105, 14);
-			this.textBoxName.MaxLength = 500;
+			this.textBoxName.MaxLength = ValidationUtils.MAX_SHORT_LENGTH;
 			this.textBoxName.Size = new System.Drawing.Size(125, 18);
 			this.textBoxName.Text = "";
 			this.textBoxName.Font = MiscUtils.fontProperty;

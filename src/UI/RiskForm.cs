@@ -315,7 +315,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			// textBoxGeneralDescription
 			// 
 			this.textBoxGeneralDescription.Location = new System.Drawing.Point(91, 87);
-			this.textBoxGeneralDescription.MaxLength = 1000;
+			this.textBoxGeneralDescription.MaxLength = ValidationUtils.MAX_LARGE_LENGTH;
 			this.textBoxGeneralDescription.Multiline = true;
 			this.textBoxGeneralDescription.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 			this.textBoxGeneralDescription.Size = new System.Drawing.Size(136, 56);
@@ -332,7 +332,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			// textBoxGeneralName
 			// 
 			this.textBoxGeneralName.Location = new System.Drawing.Point(91, 65);
-			this.textBoxGeneralName.MaxLength = 500;
+			this.textBoxGeneralName.MaxLength = ValidationUtils.MAX_SHORT_LENGTH;
 			this.textBoxGeneralName.Size = new System.Drawing.Size(136, 19);
 			this.textBoxGeneralName.Text = "";
 			this.textBoxGeneralName.TextChanged += new System.EventHandler(this.textBoxGeneralName_TextChanged);
@@ -348,7 +348,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			// textBoxGeneralIdentifiedBy
 			// 
 			this.textBoxGeneralIdentifiedBy.Location = new System.Drawing.Point(91, 170);
-			this.textBoxGeneralIdentifiedBy.MaxLength = 500;
+			this.textBoxGeneralIdentifiedBy.MaxLength = ValidationUtils.MAX_SHORT_LENGTH;
 			this.textBoxGeneralIdentifiedBy.Size = new System.Drawing.Size(136, 19);
 			this.textBoxGeneralIdentifiedBy.Text = "";
             this.textBoxGeneralIdentifiedBy.Font = MiscUtils.fontProperty;
@@ -495,7 +495,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			// textBoxOutcomeDescription
 			// 
 			this.textBoxOutcomeDescription.Location = new System.Drawing.Point(80, 77);
-			this.textBoxOutcomeDescription.MaxLength = 1000;
+			this.textBoxOutcomeDescription.MaxLength = ValidationUtils.MAX_LARGE_LENGTH;
 			this.textBoxOutcomeDescription.Multiline = true;
 			this.textBoxOutcomeDescription.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 			this.textBoxOutcomeDescription.Size = new System.Drawing.Size(136, 56);
@@ -512,7 +512,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			// textBoxOutcomePotentialOutcome
 			// 
 			this.textBoxOutcomePotentialOutcome.Location = new System.Drawing.Point(80, 17);
-			this.textBoxOutcomePotentialOutcome.MaxLength = 1000;
+			this.textBoxOutcomePotentialOutcome.MaxLength = ValidationUtils.MAX_LARGE_LENGTH;
 			this.textBoxOutcomePotentialOutcome.Multiline = true;
 			this.textBoxOutcomePotentialOutcome.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
 			this.textBoxOutcomePotentialOutcome.Size = new System.Drawing.Size(136, 56);

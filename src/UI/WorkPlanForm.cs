@@ -168,7 +168,7 @@ namespace WelraTor.RiskShield.Pocket.UI
             textBoxName.Size = new System.Drawing.Size(136, 18);
             textBoxName.Text = "";
             textBoxName.TextChanged += new System.EventHandler(this.textBoxGenName_TextChanged);
-           textBoxName.MaxLength=500;
+           textBoxName.MaxLength=ValidationUtils.MAX_SHORT_LENGTH;
             textBoxName.Font=MiscUtils.fontProperty;
            // 
             // labelDateCreated
@@ -200,7 +200,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			textBoxDescription.ScrollBars = ScrollBars.Vertical;
 			textBoxDescription.Size = new System.Drawing.Size(136, 56);
 			textBoxDescription.Text = "";
-            textBoxDescription.MaxLength=1000;
+            textBoxDescription.MaxLength=ValidationUtils.MAX_LARGE_LENGTH;
             textBoxDescription.Font=MiscUtils.fontProperty;
 			// 
 			// tabRisk

@@ -58,7 +58,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 			// textBoxName
 			// 
 			this.textBoxName.Location = new System.Drawing.Point(96, 16);
-			this.textBoxName.MaxLength = 500;
+			this.textBoxName.MaxLength = ValidationUtils.MAX_SHORT_LENGTH;
 			this.textBoxName.Size = new System.Drawing.Size(136, 18);
 			this.textBoxName.Text = "";
 			this.textBoxName.Font = MiscUtils.fontProperty;
