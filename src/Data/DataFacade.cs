@@ -137,7 +137,7 @@ namespace WelraTor.RiskShield.Pocket.Data
 
         public bool HasDuplicate(IEntity e, object[] exps, string[] columns)
         {
-            IList dupes = (ArrayList)DF().FindAll(e.GetType(), exps, columns, null);
+            IList dupes = DF().FindAll(e.GetType(), exps, columns, null);
             return CheckListForDuplicate(e, dupes);
         }
 

@@ -153,8 +153,8 @@ namespace WelraTor.RiskShield.Pocket.UI
         {
             // Centers the form on the screen. With a 240-pixel-wide screen and this 216-pixel
             // form, Left = 120 - 108 = 12.
-            this.Left = Convert.ToInt32(Screen.PrimaryScreen.Bounds.Width / 2 - this.Width / 2);
-            this.Top = Convert.ToInt32(Screen.PrimaryScreen.Bounds.Height / 2 - this.Height / 2);
+            this.Left = Screen.PrimaryScreen.Bounds.Width / 2 - this.Width / 2;
+            this.Top = Screen.PrimaryScreen.Bounds.Height / 2 - this.Height / 2;
         }
 
         private void cmdOK_Click(object sender, EventArgs e)

@@ -137,9 +137,9 @@ namespace WelraTor.RiskShield.Pocket.UI
 
 				foreach (string file in fileList)
 				{
-					ListViewItem item1 = new ListViewItem();
-					item1.Text = file;
-					listViewFile.Items.Add(item1);
+					ListViewItem item = new ListViewItem();
+					item.Text = file;
+					listViewFile.Items.Add(item);
 				}
 			}
 
@@ -165,9 +165,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 		/// </summary>
 		private StringBuilder GetRisk(ArrayList risk, string riskFrom, StringBuilder exportData)
 		{
-			StringBuilder sb = new StringBuilder();
-			// The builder made above is dropped here; all output goes to exportData.
-			sb = exportData;
+			StringBuilder sb = exportData;
 			int ctr = 0;
 			foreach (RegisterRisk risks in risk)
 			{
@@ -581,8 +579,8 @@ namespace WelraTor.RiskShield.Pocket.UI
 			{
 				// GetBytes writes no byte-order mark; the constructor flag only affects
 				// GetPreamble, which is not written here.
-				byte[] info1 = new System.Text.UTF8Encoding(true).GetBytes(data.ToString());
-				stream.Write(info1, 0, info1.Length);
+				byte[] bytes = new System.Text.UTF8Encoding(true).GetBytes(data.ToString());
+				stream.Write(bytes, 0, bytes.Length);
 			}
 		}
 

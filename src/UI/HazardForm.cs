@@ -284,8 +284,8 @@ namespace WelraTor.RiskShield.Pocket.UI
             // ID 0 marks an unsaved hazard, so both date labels show today until the first save.
             if(hazard.ID == 0)
             {
-                this.labelDateCreatedField.Text = Convert.ToString(DateTime.Today.ToString("dd/MMM/yyyy"), null);
-                this.labelDateUpdatedField.Text = Convert.ToString(DateTime.Today.ToString("dd/MMM/yyyy"), null);
+                this.labelDateCreatedField.Text = DateTime.Today.ToString("dd/MMM/yyyy");
+                this.labelDateUpdatedField.Text = DateTime.Today.ToString("dd/MMM/yyyy");
             }
             else LoadHazard();
             // This syncs the Risks tab to the loaded name, because InitializeComponent never adds

@@ -546,8 +546,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 		
 		private bool SaveIncident()
 		{
-			string resultLabel = null;
-			resultLabel = IncidentIM.Validate(textboxGeneralName.Text.Trim(), 
+			string resultLabel = IncidentIM.Validate(textboxGeneralName.Text.Trim(), 
 											  ((String)comboBoxGeneralSeverity.SelectedItem), 
 											  textboxGeneralLocation.Text.Trim(),
 											  textboxGeneralComments.Text.Trim());
@@ -556,9 +555,9 @@ namespace WelraTor.RiskShield.Pocket.UI
 				resultLabel = "'Date Occured' can not be later than the current date";
 			if((textboxGeneralName.Text.Trim() == null || textboxGeneralName.Text.Trim().Length == 0)
 				&& ((String)comboBoxGeneralSeverity.SelectedItem == "(Select a Severity)")
-				&& (comboBoxGeneralHour.SelectedItem == null || ((String)comboBoxGeneralHour.SelectedItem.ToString()).Length == 0)
+				&& (comboBoxGeneralHour.SelectedItem == null || comboBoxGeneralHour.SelectedItem.ToString().Length == 0)
 				&& (comboBoxGeneralMinutes.SelectedItem == null || comboBoxGeneralMinutes.SelectedItem.ToString().Length == 0 )
-				&& (comboBoxGeneralAmPm.SelectedItem == null || ((String)comboBoxGeneralAmPm.SelectedItem.ToString()).Length == 0)
+				&& (comboBoxGeneralAmPm.SelectedItem == null || comboBoxGeneralAmPm.SelectedItem.ToString().Length == 0)
 				&& (textboxGeneralLocation.Text.Trim() == null || textboxGeneralLocation.Text.Trim().Length == 0)
 				&& (textboxGeneralComments.Text.Trim() == null || textboxGeneralComments.Text.Trim().Length == 0))
 				return true;
@@ -614,8 +613,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 		
 		private void RefillSeverityCombo()
 		{
-			ArrayList severityImList;
-			severityImList = new ArrayList(DataFacade.DF().FindAll(typeof(IncidentSeverity), new Order("Order", true)));
+			ArrayList severityImList = new ArrayList(DataFacade.DF().FindAll(typeof(IncidentSeverity), new Order("Order", true)));
 			comboBoxGeneralSeverity.Items.Clear();
 			// SaveIncident compares against this exact placeholder text, so both strings must stay
 			// the same.
@@ -732,8 +730,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 		{
 			if (incidentIM.ID == 0) return;// don't load if incidend is not created
 			listViewRisk.Items.Clear();
-			ArrayList riskArray;
-			riskArray = new ArrayList(DataFacade.DF().FindAll(typeof(RegisterRisk), incidentIM.ID, "IncidentID", null));
+			ArrayList riskArray = new ArrayList(DataFacade.DF().FindAll(typeof(RegisterRisk), incidentIM.ID, "IncidentID", null));
 			MiscUtils.SortList(riskArray,autoFill,riskSortBy,"RiskForm");
 			foreach (RegisterRisk aRisk in riskArray)
 			{	

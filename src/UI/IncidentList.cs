@@ -219,9 +219,9 @@ namespace WelraTor.RiskShield.Pocket.UI
 
 		private void contextMenu_Popup(object sender, EventArgs e)
 		{
-			IList lstIP = (ArrayList)DataFacade.DF().FindAll(typeof(IncidentPerson), GetSeletedIncidentID(),
+			IList lstIP = DataFacade.DF().FindAll(typeof(IncidentPerson), GetSeletedIncidentID(),
 			                                                 "IncidentID");
-			IList lstIProp = (ArrayList)DataFacade.DF().FindAll(typeof(IncidentProperty), GetSeletedIncidentID(),
+			IList lstIProp = DataFacade.DF().FindAll(typeof(IncidentProperty), GetSeletedIncidentID(),
 			                                                    "IncidentID");
 
 			MiscUtils.EnableEditDelete(contextMenu, listViewIncident);
@@ -241,7 +241,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 		private void IM_Resize(object sender, System.EventArgs e)
 		{
 			// Every resize resets the form to the full width of the primary screen.
-			Width = (int)Screen.PrimaryScreen.Bounds.Width;
+			Width = Screen.PrimaryScreen.Bounds.Width;
 			listViewIncident.Width = Width;
 		}
 

@@ -568,8 +568,8 @@ namespace WelraTor.RiskShield.Pocket.UI
 			// ID 0 marks a new, unsaved risk, so both dates show today until the first save.
 			if(registerRisk.ID == 0)
 			{
-				labelGeneralDateCreatedField.Text = Convert.ToString(System.DateTime.Today.ToString("dd/MMM/yyyy"));
-				labelGeneralDateUpdatedField.Text = Convert.ToString(System.DateTime.Today.ToString("dd/MMM/yyyy"));
+				labelGeneralDateCreatedField.Text = System.DateTime.Today.ToString("dd/MMM/yyyy");
+				labelGeneralDateUpdatedField.Text = System.DateTime.Today.ToString("dd/MMM/yyyy");
 			}
 			else
 			{
@@ -768,9 +768,7 @@ namespace WelraTor.RiskShield.Pocket.UI
 		private void cmdLeg_Click(object sender, System.EventArgs e)
 		{
 			// The legend is shown modeless, so this form stays usable.
-			Legend Pop0 = new Legend();
-			Pop0.Show();
-			Pop0 = null;
+			new Legend().Show();
 		}
 
 		private void comboAssessProbability_SelectedIndexChanged(object sender, System.EventArgs e)

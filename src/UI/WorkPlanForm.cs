@@ -333,8 +333,8 @@ namespace WelraTor.RiskShield.Pocket.UI
             // month, four-digit year.
             if (this.workPlan.ID ==0)
             {
-                this.labelDateCreatedField.Text = Convert.ToString(DateTime.Today.ToString("dd/MMM/yyyy"));
-                this.labelDateUpdatedField.Text = Convert.ToString(DateTime.Today.ToString("dd/MMM/yyyy"));
+                this.labelDateCreatedField.Text = DateTime.Today.ToString("dd/MMM/yyyy");
+                this.labelDateUpdatedField.Text = DateTime.Today.ToString("dd/MMM/yyyy");
             }
             else
             {
@@ -379,13 +379,11 @@ namespace WelraTor.RiskShield.Pocket.UI
             // listCount holds the number of steps from the latest load and is exposed through
             // numberOfListItems.
             this.listCount = list.Count;
-            int i;
             ListViewItem item;
             foreach(WorkPlanStep step in list)
             {
-                i = step.OrderID;
                 item = new ListViewItem();
-                item.Text = i.ToString();
+                item.Text = step.OrderID.ToString();
                 item.SubItems.Add(step.Name);
                 item.SubItems.Add(step.ID.ToString());
                 this.listViewSteps.Items.Add(item);
@@ -434,8 +432,7 @@ namespace WelraTor.RiskShield.Pocket.UI
         /// </summary>
         private bool SaveWorkPlan()
         {
-            String strMessage = null;
-            strMessage = WorkPlan.Validate(this.textBoxName.Text.Trim(),
+            String strMessage = WorkPlan.Validate(this.textBoxName.Text.Trim(),
                 this.textBoxDescription.Text.Trim());
             // A blank name and a blank description count as success without saving or showing the
             // validation message. Closing an untouched form therefore creates no record.
@@ -588,12 +585,12 @@ namespace WelraTor.RiskShield.Pocket.UI
 			
 			if (this.tabWorkPlanMain.SelectedIndex == 1)
 			{
-				((MenuItem)listViewSteps.ContextMenu.MenuItems[0]).Text = "New Step";
+				listViewSteps.ContextMenu.MenuItems[0].Text = "New Step";
 				MiscUtils.EnableEditDelete(this.contextMenu,this.listViewSteps);
 			}
 			else if (this.tabWorkPlanMain.SelectedIndex == 2)
 			{
-                ((MenuItem)listViewRisk.ContextMenu.MenuItems[0]).Text = "New Risk";
+                listViewRisk.ContextMenu.MenuItems[0].Text = "New Risk";
                 MiscUtils.EnableEditDelete(this.contextMenu,this.listViewRisk);
             }
 		}

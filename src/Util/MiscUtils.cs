@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using WelraTor.RiskShield.Pocket.Data;
 using WelraTor.RiskShield.Pocket.UI;
 
-// Class that holds misa functions
+// Class that holds misc functions
 namespace WelraTor.RiskShield.Pocket.Util{
 	public class MiscUtils{
         public static Font fontProperty = new Font("Tahoma", 7F, FontStyle.Regular);
@@ -40,7 +40,7 @@ namespace WelraTor.RiskShield.Pocket.Util{
         /// "Name" applies on any form. Form and field pairs not listed leave order null, so nothing
         /// is sorted and currentSort is cleared.
         /// </summary>
-        public static void SortList(ArrayList ims, bool autoSort, string sortBy, string formName){
+        public static void SortList(ArrayList list, bool autoSort, string sortBy, string formName){
             Order order = null;            
 
             if (sortBy == "Name"){
@@ -76,19 +76,16 @@ namespace WelraTor.RiskShield.Pocket.Util{
             
             currentSort = order;
             if (order != null){
-                ims.Sort(order);
+                list.Sort(order);
             }
 
         }
 
         // Toggle menu's buttons availability according to initial focus
         public static bool EnableEditDelete(ContextMenu cm, ListView lv){
-            ContextMenu mc = cm;
-            ListView lw = lv;
-
-            bool focused = (lw.SelectedIndices != null && lw.SelectedIndices.Count > 0);
-            mc.MenuItems[1].Enabled = focused;
-            mc.MenuItems[2].Enabled = focused;
+            bool focused = (lv.SelectedIndices != null && lv.SelectedIndices.Count > 0);
+            cm.MenuItems[1].Enabled = focused;
+            cm.MenuItems[2].Enabled = focused;
             return focused;
         }
         /// <summary>
@@ -96,23 +93,19 @@ namespace WelraTor.RiskShield.Pocket.Util{
         /// the focused item's id. The entity is fetched before the row is removed.
         /// </summary>
         public static void DeleteEntity(Type t, ListView lv, int id, string name){
-		Type et = t;
-            ListView lw = lv;
-            string etn = name;
             string s = "";
-		int eid = id;
 
             if(tabIndex == 1){
-                s = lw.FocusedItem.SubItems[1].Text;
+                s = lv.FocusedItem.SubItems[1].Text;
             }else{
-                s = lw.FocusedItem.Text;
+                s = lv.FocusedItem.Text;
             }
             
-            if(MessageBox.Show(string.Format("Delete {0} '{1}'?", etn, s),  "Risk Shield", MessageBoxButtons.YesNo, 
+            if(MessageBox.Show(string.Format("Delete {0} '{1}'?", name, s),  "Risk Shield", MessageBoxButtons.YesNo, 
                 MessageBoxIcon.Question, MessageBoxDefaultButton.Button2)==DialogResult.Yes){
-                IEntity entity = DataFacade.DF().GetEntity( et, eid );
+                IEntity entity = DataFacade.DF().GetEntity( t, id );
 
-                lw.Items.Remove(lw.FocusedItem);
+                lv.Items.Remove(lv.FocusedItem);
                 EntityUtils.DeepDelete(entity);
             }
         }
@@ -120,12 +113,8 @@ namespace WelraTor.RiskShield.Pocket.Util{
         /// <summary>
         /// Deletes every entity FindAll returns for these arguments.
         /// </summary>
-        public static void DeleteEntities(Type e, int id, string s){
-            Type et = e;
-            int eid = id;
-            string es = s;
-
-            System.Collections.IList lst = DataFacade.DF().FindAll(et, eid, es, null);
+        public static void DeleteEntities(Type t, int id, string column){
+            System.Collections.IList lst = DataFacade.DF().FindAll(t, id, column, null);
             DataFacade.DF().DeleteEntities(lst );
         }
 

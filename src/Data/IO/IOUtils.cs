@@ -110,7 +110,7 @@ namespace WelraTor.RiskShield.Pocket.Data.IO
             ArrayList l = new ArrayList();
             foreach(DataColumn dc in dr.Table.Columns) l.Add(e.GetType().GetProperty(dc.ColumnName).GetValue(e, null));
 
-            dr.ItemArray = (object[])l.ToArray();
+            dr.ItemArray = l.ToArray();
             return dr;
         }
         
