@@ -1,9 +1,7 @@
 using System;
 
-using PC = WelraTor;
 using D = WelraTor.RiskShield.Pocket.Data;
 using U = WelraTor.RiskShield.Pocket.Util;
-using ERS = WelraTor.RiskShield.Pocket;
 
 namespace WelraTor.RiskShield.Pocket.UI
 {
@@ -634,15 +632,15 @@ namespace WelraTor.RiskShield.Pocket.UI
 
 		private void OpenHazardList()
 		{
-			HazardList rl = new HazardList(this);
-			rl.Show();
+			HazardList hl = new HazardList(this);
+			hl.Show();
 			this.Hide();
 		}
 
 		private void OpenWorkPlanList()
 		{
-			WorkPlanList rl = new WorkPlanList(this);
-			rl.Show();
+			WorkPlanList wl = new WorkPlanList(this);
+			wl.Show();
 			this.Hide();
 		}
 

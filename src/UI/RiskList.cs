@@ -173,8 +173,8 @@ namespace WelraTor.RiskShield.Pocket.UI {
 		}
 
 		private void contextMenu_Popup(object sender, System.EventArgs e) {
-			int workPlanControlStepID = GetSelectedRiskID();
-			IList corrs = DataFacade.DF().FindAll(typeof(RegisterRiskControl), workPlanControlStepID, "RiskID");
+			int riskID = GetSelectedRiskID();
+			IList controls = DataFacade.DF().FindAll(typeof(RegisterRiskControl), riskID, "RiskID");
 			MiscUtils.EnableEditDelete(contextMenu, listViewRisk);
 		}
 
